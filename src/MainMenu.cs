@@ -112,7 +112,7 @@ public class MainMenu : MonoBehaviour
 
 	public void ShareOnFacebook()
 	{
-
+		Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=https://play.google.com/store/apps/details?id=" + packageName);
 	}
 
 	private void Awake()
@@ -444,8 +444,8 @@ public class MainMenu : MonoBehaviour
 		// Colour channels are stored under their own key names, and this key-to-channel mapping
 		// must match the reader.
 		PlayerPrefs.SetFloat("BGRed", BGColor.color.r);
-		PlayerPrefs.SetFloat("BGBlue", BGColor.color.g);
-		PlayerPrefs.SetFloat("BGGreen", BGColor.color.b);
+		PlayerPrefs.SetFloat("BGGreen", BGColor.color.g);
+		PlayerPrefs.SetFloat("BGBlue", BGColor.color.b);
 		PlayerPrefs.SetFloat("BGAlpha", BGColor.color.a);
 	}
 

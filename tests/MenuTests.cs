@@ -60,4 +60,24 @@ public class MenuTests
 		Assert.False(menu.planeSettings[0].Plane.active);
 		Assert.Equal("LoadLevel TMLevel-2\n", Printed(() => menu.PlayTimeMode(2)));
 	}
+
+	[Fact]
+	public void BackgroundColourStoresEachChannelUnderItsKey()
+	{
+		MenuScene scene = Open();
+		scene.Click("BaclgroundColor 0.1 0.2 0.3 0.4");
+
+		Assert.Equal(new[] { 0.1f, 0.2f, 0.3f, 0.4f }, new[] { PlayerPrefs.GetFloat("BGRed"), PlayerPrefs.GetFloat("BGGreen"), PlayerPrefs.GetFloat("BGBlue"), PlayerPrefs.GetFloat("BGAlpha") });
+	}
+
+	[Fact]
+	public void StoreLinksAndExit()
+	{
+		MainMenu menu = Open().menu;
+
+		Assert.Equal("OpenURL market://details?id=com.example.planes\n", Printed(menu.ClickRateButton));
+		Assert.Equal("OpenURL market://search?q=pub:Example Publisher\n", Printed(menu.ClickMoreButton));
+		Assert.Equal("OpenURL https://www.facebook.com/sharer/sharer.php?u=https://play.google.com/store/apps/details?id=com.example.planes\n", Printed(menu.ShareOnFacebook));
+		Assert.Equal("Quit\n", Printed(menu.ClickExitButton));
+	}
 }
