@@ -158,21 +158,19 @@ public class MenuScene
 			return;
 		}
 		ParameterInfo[] parameters = handler.GetParameters();
+		Type parameter = parameters.Length == 0 ? null : parameters[0].ParameterType;
 		object[] arguments = null;
-		if (parameters.Length == 0)
-		{
-		}
-		else if (parameters[0].ParameterType == typeof(int))
+		if (parameter == typeof(int))
 		{
 			arguments = new object[] { int.Parse(words[1], CultureInfo.InvariantCulture) };
 		}
-		else if (parameters[0].ParameterType == typeof(Toggle))
+		else if (parameter == typeof(Toggle))
 		{
 			Toggle toggle = words[0] == "DisableAudioButton" ? menu.audioToggle : (words[0] == "DisableMusicButton" ? menu.musicToggle : steeringToggle);
 			toggle.isOn = words[1] == "on";
 			arguments = new object[] { toggle };
 		}
-		else
+		else if (parameter == typeof(Image))
 		{
 			colourSwatch.color = new Color(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4]));
 			arguments = new object[] { colourSwatch };
