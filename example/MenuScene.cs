@@ -245,12 +245,7 @@ public class MenuScene
 
 	static string Colours(Image[] images)
 	{
-		Color[] colours = new Color[images.Length];
-		for (int i = 0; i < images.Length; i++)
-		{
-			colours[i] = images[i].color;
-		}
-		return Colours(colours);
+		return Colours(Array.ConvertAll(images, image => image.color));
 	}
 
 	// Unity's named colours by name, others as RGBA.

@@ -157,16 +157,10 @@ public class MenuTests
 	public void ControlModeChoiceIsStoredAndRestored()
 	{
 		MenuScene scene = Open();
-		foreach (int mode in new[] { 2, 1 })
+		(Action<MainMenu> select, int mode)[] choices = { (menu => menu.RightControlSelect(), 2), (menu => menu.LeftControlSelect(), 1) };
+		foreach ((Action<MainMenu> select, int mode) in choices)
 		{
-			if (mode == 2)
-			{
-				scene.menu.RightControlSelect();
-			}
-			else
-			{
-				scene.menu.LeftControlSelect();
-			}
+			select(scene.menu);
 			Assert.Equal(mode, PlayerPrefs.GetInt("controlmode"));
 			foreach (MainMenu menu in new[] { scene.menu, Reload().menu })
 			{
