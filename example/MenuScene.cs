@@ -2,7 +2,6 @@
 // values a scene would, calls Awake, Start, Update and OnDrawGizmos as the engine does, and routes
 // clicks to MainMenu's handlers as the UI buttons and toggles would.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
