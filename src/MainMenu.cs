@@ -94,7 +94,7 @@ public class MainMenu : MonoBehaviour
 
 	private int activeBilke=0;
 
-	private bool SterringAssist = true;
+	private bool SteeringAssist = true;
 
 	/// <summary>
 	/// Target the plane root eases toward in Update. CurrentPanel changes it per panel, and this
@@ -548,9 +548,9 @@ public class MainMenu : MonoBehaviour
 	/// </summary>
 	public void SteeringTurn(Toggle toggle)
 	{
-		SterringAssist = toggle.isOn;
+		SteeringAssist = toggle.isOn;
 		
-		if(SterringAssist)
+		if(SteeringAssist)
 		{
 			PlayerPrefs.SetInt("steeringassist", 0);
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SortTargets : MonoBehaviour {
 
 	public Color pathColor = new Color(1, 0.5F, 0);
-	Transform fristNode;
+	Transform firstNode;
 	int x;
 
 	// Use this for initialization
@@ -14,7 +14,7 @@ public class SortTargets : MonoBehaviour {
 		{
 			if (x == 0)
 			{
-				fristNode = go;
+				firstNode = go;
 				x++;
 			}
 		}
