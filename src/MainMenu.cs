@@ -131,11 +131,11 @@ public class MainMenu : MonoBehaviour
 
 		// Stored flags are inverted: 0 means on and 1 means off, so a fresh install with no keys
 		// starts with sound and music on.
-		audioToggle.isOn = ((PlayerPrefs.GetInt("AudioActive") != 0) ? false : true);
+		audioToggle.isOn = PlayerPrefs.GetInt("AudioActive") == 0;
 	 	AudioListener.volume = (PlayerPrefs.GetInt("AudioActive") != 0) ? 0f : 1f;
-		musicToggle.isOn = ((PlayerPrefs.GetInt("MusicActive") != 0) ? false : true);
+		musicToggle.isOn = PlayerPrefs.GetInt("MusicActive") == 0;
 
-		audio.mute = (PlayerPrefs.GetInt("MusicActive") == 0) ? false : true ;
+		audio.mute = PlayerPrefs.GetInt("MusicActive") != 0;
 
 		// controlmode 1 is left and 2 is right, defaulting to 1. Any other value leaves both
 		// buttons at their scene colours.
