@@ -122,7 +122,7 @@ public class MainMenu : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		CurrentPanel(0);
+		CurrentPanel((int)ePanels.MenuPan);
 	    
 		// The stored value is offset by one, so a missing key (0) still unlocks level 1. Entries
 		// with an index below this number are shown as open.
@@ -211,7 +211,7 @@ public class MainMenu : MonoBehaviour
 	/// </summary>
 	public void CurrentPanel (int Panel)
 	{
-		if (Panel != 0) 
+		if (Panel != (int)ePanels.MenuPan) 
 		{
 			downloadCanvas.SetActive (false);
 		}
@@ -598,7 +598,7 @@ public class MainMenu : MonoBehaviour
 	{
 		if (currentTMLevel>LevelNumber-1)
 		{
-			CurrentPanel (4);
+			CurrentPanel ((int)ePanels.LoadingPan);
 			Application.LoadLevel("TMLevel-"+LevelNumber);
 			if ((LevelNumber==1)||(LevelNumber==5)||(LevelNumber==9)) 
 			{
@@ -632,7 +632,7 @@ public class MainMenu : MonoBehaviour
 	{
 		if (currentCMLevel>LevelNumber-1)
 		{
-			CurrentPanel (4);
+			CurrentPanel ((int)ePanels.LoadingPan);
 			Application.LoadLevel("CMLevel-"+LevelNumber);
 			if ((LevelNumber==1)||(LevelNumber==5)||(LevelNumber==9)) 
 			{
@@ -666,7 +666,7 @@ public class MainMenu : MonoBehaviour
 	/// </summary>
 	public void PlayExploreMode(int LevelNumber)
 	{
-			CurrentPanel (4);
+			CurrentPanel ((int)ePanels.LoadingPan);
 			Application.LoadLevel("EMLevel-"+LevelNumber);
 			if (LevelNumber==1) 
 			{
